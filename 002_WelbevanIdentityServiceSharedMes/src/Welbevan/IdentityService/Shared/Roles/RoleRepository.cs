@@ -67,7 +67,7 @@ namespace Welbevan.IdentityService.Shared.Roles
         /// Every role created here is registered in _roles, so GetRoles lists it without further
         /// work. Roles without an explicit context are global.
         /// </summary>
-        private static Role CreateRole(string identifier, string displayName, RoleContext context = RoleContext.Global)
+        private static Role CreateRole(string identifier, string displayName, RoleContext context = RoleContext.None)
         {
             var role = new Role(identifier, displayName, context);
             _roles.Add(role);

@@ -1,0 +1,9 @@
+namespace Welbevan.IdentityService.Shared.MessageBus
+{
+    /// <summary>
+    /// Message contract of <see cref="SynchronizeUsers"/>.
+    /// </summary>
+    public interface ISynchronizeUsers
+    {
+    }
+}

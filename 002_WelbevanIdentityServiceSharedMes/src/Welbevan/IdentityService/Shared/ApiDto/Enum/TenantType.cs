@@ -1,0 +1,7 @@
+namespace Welbevan.IdentityService.Shared.ApiDto.Enum
+{
+    public enum TenantType
+    {
+        None
+    }
+}

@@ -1,0 +1,6 @@
+namespace Welbevan.IdentityService.Shared.ApiDto
+{
+    public class UserMigrationResult
+    {
+    }
+}
