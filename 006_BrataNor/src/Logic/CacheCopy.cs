@@ -13,7 +13,6 @@ using Azure.Storage.Files.Shares.Models;
 using Microsoft.IdentityModel.JsonWebTokens;
 using Welbevan.LauncherService.Client.Dto;
 using Welbevan.LauncherService.Client.Interface;
-using BrataNor.Resources;
 using Root.Tools.Standard;
 using Root.Tools.WebClient;
 using CultureInfo = System.Globalization.CultureInfo;
@@ -552,7 +551,6 @@ namespace BrataNor.Logic
                 _loginManager.LoginResult.OidcClient,
                 result.AccessToken,
                 refreshToken,
-                "Bearer",
                 _loginManager.LoginResult.OidcClient.Options.RefreshTokenInnerHttpHandler);
 
             return result;

@@ -92,6 +92,7 @@ public class ProgramLinkBuilder
     public static void ExtractEmbeddedIconsToCopyBasePath()
     {
         var basePath = CacheCopy.GetCacheCopyBasePath();
+        Directory.CreateDirectory(basePath);
         ExtractEmbeddedIcons(basePath);
     }
 

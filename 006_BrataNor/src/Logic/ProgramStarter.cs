@@ -199,7 +199,7 @@ public class ProgramStarter
 
     }
 
-    private async Task<LoginParameters> GetLoginParameters(Guid? tenantId, string? userName, string version)
+    internal async Task<LoginParameters> GetLoginParameters(Guid? tenantId, string? userName, string version)
     {
         // Servers on a 2024.2 version use the desktop client id and its broader scopes; all other
         // versions, including an unknown one, use the launcher client.

@@ -12,7 +12,7 @@ namespace BrataNor.Logic;
 public class WelbevanDiscoveryService
 {
     const string Https = "https://";
-    const string WelbevanDomain = "launcher.example";
+    const string WelbevanDomain = "welbevan.example";
     const string DiscoverySubDomain = "discovery";
     private readonly EnvironmentManager _environmentManager;
     /// <summary>

@@ -52,8 +52,8 @@ public class WelbevanInfoService
         }
 
         var client = new HttpClient();
-        // fullEncode false keeps the slashes of "/service/info" as path separators.
-        var serviceInfoUrl = new Url(urlDiscovery).AppendPathSegment("/service/info", fullEncode:false);
+        // fullyEncode false keeps the slashes of "/service/info" as path separators.
+        var serviceInfoUrl = new Url(urlDiscovery).AppendPathSegment("/service/info", fullyEncode:false);
 
         using var response = await client.GetAsync(serviceInfoUrl);
         if (response != null && response.StatusCode == HttpStatusCode.OK)
