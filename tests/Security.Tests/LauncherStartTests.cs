@@ -31,6 +31,15 @@ public class LauncherStartTests
     }
 
     [Fact]
+    public void Labels_AreFoundInTheResourcesOfTheirClass()
+    {
+        // RootResourceManager finds the labels of a generic class under its name without the backtick.
+        Assert.Equal(("Warning", "Error"), (ProgressScreenManager<RootLoginResult>.LabelWarning, ProgressScreenManager<RootLoginResult>.LabelError));
+        Assert.Equal("Warning", ProgramStarter.LabelWarning);
+        Assert.NotEmpty(ProgramStarter.LabelCachedWelbevanNotFound);
+    }
+
+    [Fact]
     public void GetAuthorizedHttpClient_SendsTheTokenAsBearer()
     {
         var loginManager = new LoginManager();
