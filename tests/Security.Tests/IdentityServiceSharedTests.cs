@@ -59,6 +59,7 @@ public class IdentityServiceSharedTests
             validator.IsValid("abcdefghij", "max"));
         Assert.Equal(PasswordStrengthResult.ErrorLength | PasswordStrengthResult.ErrorNoUppercase | PasswordStrengthResult.ErrorNoLowercase | PasswordStrengthResult.ErrorNoNumber | PasswordStrengthResult.ErrorNoNonAlphanumeric,
             validator.IsValid(null, "max"));
+        Assert.Equal(PasswordStrengthResult.ErrorWhitespace, validator.IsValid("Sommer 2024x", "max"));
     }
 
     [Fact]

@@ -14,6 +14,7 @@ namespace Welbevan.IdentityService.Shared.Password
         ErrorNoUppercase = 4,
         ErrorNoLowercase = 8,
         ErrorNoNumber = 16,
-        ErrorNoNonAlphanumeric = 32
+        ErrorNoNonAlphanumeric = 32,
+        ErrorWhitespace = 64
     }
 }

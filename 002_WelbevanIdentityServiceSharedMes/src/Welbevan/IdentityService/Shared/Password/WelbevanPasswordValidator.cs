@@ -21,6 +21,7 @@ namespace Welbevan.IdentityService.Shared.Password
         private const string LowercasePattern = @"([a-z])";
         private const string NumberPattern = @"(\d)";
         private const string NonAlphanumericPattern = @"([\W_])";
+        private const string WhitespacePattern = @"(\s)";
         private readonly HashSet<string> _blockList = new HashSet<string>();
 
         public WelbevanPasswordValidator()
@@ -58,8 +59,8 @@ namespace Welbevan.IdentityService.Shared.Password
             if (matchResult)
                 return result;
 
-            // Reached only when the pattern failed. Each missing class is OR-ed into the flags, so
-            // several errors can be reported at once. Whitespace is not reported as its own error.
+            // Reached only when the pattern failed. Each missing class, and any whitespace, is OR-ed
+            // into the flags, so several errors can be reported at once.
             if (password.Length < PasswordMinLength || password.Length > PasswordMaxLength)
                 result |= PasswordStrengthResult.ErrorLength;
             regexObj = new Regex(UppercasePattern);
@@ -74,6 +75,9 @@ namespace Welbevan.IdentityService.Shared.Password
             regexObj = new Regex(NonAlphanumericPattern);
             if (!regexObj.IsMatch(password))
                 result |= PasswordStrengthResult.ErrorNoNonAlphanumeric;
+            regexObj = new Regex(WhitespacePattern);
+            if (regexObj.IsMatch(password))
+                result |= PasswordStrengthResult.ErrorWhitespace;
 
             return result;
         }
