@@ -248,16 +248,10 @@ namespace Welbevan.IdentityService.Client
 		}
 
 
-		/// <summary>
-		/// The response is read as object and discarded, so callers learn only whether the request
-		/// completed.
-		/// </summary>
-		public async Task GetApiOrganisationPublicOwnerOrganisation(Guid? userId, RequestOptions? requestOptions = null, CancellationToken cancellationToken = default)
+		public async Task<OrganisationPublic?> GetApiOrganisationPublicOwnerOrganisation(Guid? userId, RequestOptions? requestOptions = null, CancellationToken cancellationToken = default)
 		{
 			string __path = $"/api/OrganisationPublic/OwnerOrganisation/{userId}";
-			// Get<object> is still used so that the request runs through the same pipeline, with
-			// the same options and cancellation, as the typed calls.
-			await (await this.Client.GetHttpRestClient()).Get<object>(__path, requestOptions, cancellationToken);
+			return await (await this.Client.GetHttpRestClient()).Get<OrganisationPublic>(__path, requestOptions, cancellationToken);
 		}
 
 

@@ -22,6 +22,9 @@ public class IdentityServiceClientTests
 
         await Client(handler).GetApiTenant(null);
         Assert.Equal("http://identity.test/api/Tenant/", handler.LastUrl);
+
+        Assert.NotNull(await Client(handler).GetApiOrganisationPublicOwnerOrganisation(id));
+        Assert.Equal($"http://identity.test/api/OrganisationPublic/OwnerOrganisation/{id}", handler.LastUrl);
     }
 
     [Fact]

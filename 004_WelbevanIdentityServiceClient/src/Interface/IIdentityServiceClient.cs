@@ -127,7 +127,7 @@ namespace Welbevan.IdentityService.Client.Interface
     Task<OrganisationPublic> GetApiOrganisationPublic(Guid? organisationId, RequestOptions requestOptions = null, CancellationToken cancellationToken = default);
 
     // GET
-    Task GetApiOrganisationPublicOwnerOrganisation(Guid? userId, RequestOptions requestOptions = null, CancellationToken cancellationToken = default);
+    Task<OrganisationPublic> GetApiOrganisationPublicOwnerOrganisation(Guid? userId, RequestOptions requestOptions = null, CancellationToken cancellationToken = default);
 
     // GET
     Task<List<User>> GetApiOrganisationsUsers(Guid? organisationId, RequestOptions requestOptions = null, CancellationToken cancellationToken = default);
