@@ -1,3 +1,4 @@
+using BrataNor.Helper;
 using BrataNor.Logic;
 using Microsoft.Extensions.DependencyInjection;
 using Welbevan.LauncherService.Client;
@@ -33,6 +34,15 @@ public class CacheCopyTests
         var cacheCopy = services.GetRequiredService<CacheCopy>();
         await cacheCopy.DownloadTenantFiles(Backend.North, "2024.3.1");
         Assert.True(File.Exists(Path.Combine(cacheCopy.GetCacheCopyPath(Backend.North, "2024.3.1"), "M00", "readme.txt")));
+    }
+
+    [Fact]
+    public async Task DownloadData_ErrorStatus_ThrowsAndWritesNothing()
+    {
+        using var destination = new MemoryStream();
+        await Assert.ThrowsAsync<HttpRequestException>(() =>
+            new HttpClient(new RecordingHandler("not found", System.Net.HttpStatusCode.NotFound)).DownloadDataAsync("http://service.test/Welbevan.zip", destination));
+        Assert.Equal(0, destination.Length);
     }
 
     [Fact]

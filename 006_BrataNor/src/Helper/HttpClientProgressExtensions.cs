@@ -11,6 +11,7 @@ public static class HttpClientProgressExtensions {
         // ResponseHeadersRead allows the body to be streamed and ContentLength to be read before
         // the download completes.
         using var response = await client.GetAsync(requestUrl, HttpCompletionOption.ResponseHeadersRead, cancellationToken);
+        response.EnsureSuccessStatusCode();
 
         var contentLength = response.Content.Headers.ContentLength;
 

@@ -137,9 +137,39 @@ namespace BrataNor.Logic
             SetProgressStatus(progressStatus, progress, LabelWaitInfoRequestLock);
             semaphore.WaitOne();
 
-            if (IsWelbevanCached(executionData.Tenant, executionData.Version, downloadFullPackage))
+            try
             {
+                if (IsWelbevanCached(executionData.Tenant, executionData.Version, downloadFullPackage))
+                {
+                    SetProgressStatus(progressStatus, progress, LabelWaitInfoCacheCopyTentantFiles);
+
+                    try
+                    {
+                        await DownloadTenantFiles(executionData.Tenant, executionData.Version);
+                    }
+                    catch (Exception e)
+                    {
+                        _logger.LogWarning(e, WarningTenantFilesCouldNotBeDownloaded);
+                        result.Warning = WarningTenantFilesCouldNotBeDownloaded;
+                    }
+
+                    SetProgressStatus(progressStatus, progress, LabelWaitInfoStarting);
+                    await RunWelbevan(executionData, false);
+
+                    ProgramLinkBuilder.ExtractEmbeddedIconsToCopyBasePath();
+
+                    return result;
+                }
+
+                SetProgressStatus(progressStatus, progress, LabelWaitInfoCacheCopy);
+                string filePath = await DownloadWelbevanPackage(executionData.Tenant, executionData.Version, downloadFullPackage, progressDownload);
+
+                SetProgressStatus(progressStatus, progress, LabelWaitInfoUnpack);
+                ExtractWelbevan(filePath);
+                DeletePackage(filePath);
+
                 SetProgressStatus(progressStatus, progress, LabelWaitInfoCacheCopyTentantFiles);
+                MarkAsComplete(executionData.Tenant, executionData.Version, downloadFullPackage);
 
                 try
                 {
@@ -155,38 +185,13 @@ namespace BrataNor.Logic
                 await RunWelbevan(executionData, false);
 
                 ProgramLinkBuilder.ExtractEmbeddedIconsToCopyBasePath();
-                semaphore.Release();
 
                 return result;
             }
-
-            SetProgressStatus(progressStatus, progress, LabelWaitInfoCacheCopy);
-            string filePath = await DownloadWelbevanPackage(executionData.Tenant, executionData.Version, downloadFullPackage, progressDownload);
-
-            SetProgressStatus(progressStatus, progress, LabelWaitInfoUnpack);
-            ExtractWelbevan(filePath);
-            DeletePackage(filePath);
-
-            SetProgressStatus(progressStatus, progress, LabelWaitInfoCacheCopyTentantFiles);
-            MarkAsComplete(executionData.Tenant, executionData.Version, downloadFullPackage);
-
-            try
+            finally
             {
-                await DownloadTenantFiles(executionData.Tenant, executionData.Version);
+                semaphore.Release();
             }
-            catch (Exception e)
-            {
-                _logger.LogWarning(e, WarningTenantFilesCouldNotBeDownloaded);
-                result.Warning = WarningTenantFilesCouldNotBeDownloaded;
-            }
-
-            SetProgressStatus(progressStatus, progress, LabelWaitInfoStarting);
-            await RunWelbevan(executionData, false);
-
-            ProgramLinkBuilder.ExtractEmbeddedIconsToCopyBasePath();
-            semaphore.Release();
-
-            return result;
         }
 
         private static void SetProgressStatus(ProgressStatus progressStatus, IProgress<ProgressStatus>? progress, string text)
@@ -214,7 +219,7 @@ namespace BrataNor.Logic
         private async Task<string> DownloadWelbevanPackage(Guid tenant, string version, bool downloadFullPackage = false,
             IProgress<float>? progress = null, CancellationToken cancellationToken = default)
         {
-            var client = new HttpClient();
+            using var client = new HttpClient();
 
             string url = await GetDownloadUrlWelbevanZip(version, downloadFullPackage);
 
@@ -509,7 +514,7 @@ namespace BrataNor.Logic
 
             var jwtToken = new JsonWebToken(result.AccessToken);
 
-            if (jwtToken.ValidTo > DateTime.UtcNow.AddSeconds(-60))
+            if (jwtToken.ValidTo > DateTime.UtcNow.AddSeconds(60))
             {
                 _logger.LogInformation("Launcher access token is still valid.");
                 return result;

@@ -192,7 +192,7 @@ public class ProgramStarter
         else
         {
             var message = "Login not successful";
-            _logger.LogError(message, result?.Error);
+            _logger.LogError(message + ": {error}", result?.Error);
             MessageBox.Show(message + Environment.NewLine + result?.Error, LabelWarning, MessageBoxButton.OK, MessageBoxImage.Warning);
         }
 

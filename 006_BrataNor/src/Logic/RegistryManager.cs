@@ -30,7 +30,7 @@ public class RegistryManager
         {
             string? environment = _environmentManager.Environment;
 
-            RegistryKey? key = GetRegistryKey(CombineTenantWithEnvironment(tenantId, environment));
+            using RegistryKey? key = GetRegistryKey(CombineTenantWithEnvironment(tenantId, environment));
             welbevanTenantRegistryKey.TenantId = tenantId;
             // Without a key, the result carries only TenantId and both paths stay null.
             if (key is null) return welbevanTenantRegistryKey;
@@ -63,7 +63,7 @@ public class RegistryManager
             if (string.IsNullOrEmpty(tenantFolderName)) return welbevanTenantRegistryKey;
             if (!string.IsNullOrEmpty(environment)) return welbevanTenantRegistryKey;
 
-            RegistryKey? key = GetRegistryKey(tenantFolderName);
+            using RegistryKey? key = GetRegistryKey(tenantFolderName);
             if (key is null) return welbevanTenantRegistryKey;
 
             welbevanTenantRegistryKey.WorkingDirectory = key.GetValue(registryKeyNameWorkingDirectory, null)?.ToString();
@@ -90,10 +90,10 @@ public class RegistryManager
     private RegistryKey? GetRegistryKey(string tenant)
     {
         //If registry not exists -> return
-        RegistryKey? registryKeyClasses = Registry.CurrentUser.OpenSubKey(@"Software\Classes", false);
+        using RegistryKey? registryKeyClasses = Registry.CurrentUser.OpenSubKey(@"Software\Classes", false);
         if (registryKeyClasses is null) return null;
 
-        RegistryKey? registryKeyProtocol = registryKeyClasses.OpenSubKey(protocolNameWelbevan, false);
+        using RegistryKey? registryKeyProtocol = registryKeyClasses.OpenSubKey(protocolNameWelbevan, false);
         if (registryKeyProtocol is null) return null;
 
         RegistryKey? registryKeyTenant = registryKeyProtocol.OpenSubKey(tenant, false);

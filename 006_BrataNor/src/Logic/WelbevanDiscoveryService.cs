@@ -107,7 +107,7 @@ public class WelbevanDiscoveryService
     private bool TryGetConfigValue(string key, out string value)
     {
         value = ConfigurationManager.AppSettings[key] ?? string.Empty;
-        if (string.IsNullOrEmpty(value))
+        if (string.IsNullOrWhiteSpace(value))
         {
             return false;
         }

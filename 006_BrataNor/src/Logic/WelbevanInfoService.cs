@@ -51,7 +51,7 @@ public class WelbevanInfoService
             return ServiceVersionNotFound;
         }
 
-        var client = new HttpClient();
+        using var client = new HttpClient();
         // fullyEncode false keeps the slashes of "/service/info" as path separators.
         var serviceInfoUrl = new Url(urlDiscovery).AppendPathSegment("/service/info", fullyEncode:false);
 
