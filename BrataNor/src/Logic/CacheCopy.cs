@@ -63,7 +63,6 @@ namespace BrataNor.Logic
                 WelbevanProtocolArg = arg
             };
 
-            string relPath = GetWelbevanRelativePath();
             return await DownloadAndRun(executionData, false, progress);
         }
 
@@ -93,7 +92,7 @@ namespace BrataNor.Logic
                 RelRunPaths = new List<string> { GetWelbevanRelativePath() },
             };
 
-            TaskExtension.RunTaskSynchronously(new Func<Task>(() => RunWelbevan(executionData, isRequestingEmergencyMode)));
+            TaskExtension.RunTaskSynchronously(() => RunWelbevan(executionData, isRequestingEmergencyMode));
         }
 
         private string GetWelbevanRelativePath()
@@ -345,7 +344,7 @@ namespace BrataNor.Logic
                     }
                     else
                     {
-                        if (item.Properties.LastModified != null && (DateTimeOffset)item.Properties.LastModified < filterEditDate)
+                        if (item.Properties.LastModified != null && item.Properties.LastModified < filterEditDate)
                         {
                             return;
                         }
@@ -641,8 +640,6 @@ namespace BrataNor.Logic
                 return null;
             }
 
-            DateTimeOffset? result = null;
-
             using (StreamReader file = new StreamReader(path))
             {
                 string? text = file.ReadLine();
@@ -652,7 +649,7 @@ namespace BrataNor.Logic
                 }
             }
 
-            return result;
+            return null;
         }
 
         private static string LabelWaitInfoCacheCopy
