@@ -41,7 +41,7 @@ namespace Welbevan.IdentityService.Shared.Password
             var userNameWithoutToken = userName;
             // "max.ACME" yields "max". An index of 0 is excluded, so a name starting with '.' is
             // compared only as a whole.
-            var tokenIndex = userName.IndexOf('.');
+            var tokenIndex = userName.IndexOf(Constants.UserNameOrganisationTokenSeperator);
             if (tokenIndex > 0)
             {
                 userNameWithoutToken = userName.Substring(0, tokenIndex);
