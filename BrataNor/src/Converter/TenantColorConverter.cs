@@ -16,8 +16,8 @@ public class TenantColorConverter : IValueConverter {
         }
 
         // The unboxing cast throws InvalidCastException for any value that is not a ThemeColor.
-        ThemeColor changedColorType = (ThemeColor)value;
-        switch (changedColorType) {
+        ThemeColor themeColor = (ThemeColor)value;
+        switch (themeColor) {
             case ThemeColor.TranquilGreen:
                 return Color.FromRgb(56, 142, 60);
             case ThemeColor.AmazingPurple:

@@ -23,7 +23,7 @@ public static class HttpClientProgressExtensions {
             }
 
             // Such progress and contentLength much reporting Wow!
-            var progressWrapper = new Progress<long>(totalBytes => progress.Report(GetProgressPercentage(totalBytes, contentLength.Value)));
+            var progressWrapper = new Progress<long>(totalBytesRead => progress.Report(GetProgressPercentage(totalBytesRead, contentLength.Value)));
             // 81920 bytes matches the default buffer size of Stream.CopyToAsync.
             await download.Copy(destination, 81920, progressWrapper, cancellationToken);
         }
@@ -31,7 +31,7 @@ public static class HttpClientProgressExtensions {
         // The first argument is the bytes copied and the second is the total length, so the result
         // runs from 0 to 100. A Content-Length of zero would give NaN or Infinity, but a zero-byte
         // body gives no reads and so no reports.
-        float GetProgressPercentage(float totalBytes, float currentBytes) => (totalBytes / currentBytes) * 100f;
+        float GetProgressPercentage(float currentBytes, float totalBytes) => (currentBytes / totalBytes) * 100f;
     }
     /// <summary>
     /// The arguments are checked eagerly, so bad input throws here instead of inside the returned

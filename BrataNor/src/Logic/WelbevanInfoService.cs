@@ -113,11 +113,11 @@ public class WelbevanInfoService
             // The identity service address is taken from the discovery document of the first
             // tenant requested, even though the result covers every tenant.
             var discovery = await _discoveryService.GetDiscoveryDocument(tenantId);
-            var welbevanApiUiOptions =new IdentityServiceOptions()
+            var identityServiceOptions =new IdentityServiceOptions()
             {
                 IdentityServiceUrl = discovery.WelbevanHelloUrl
             };
-            var httpRestClient = new IdentityServiceHttpRestClient(welbevanApiUiOptions,
+            var httpRestClient = new IdentityServiceHttpRestClient(identityServiceOptions,
                 _loginManager.GetAuthorizedHttpClient());
             var sysUserId = _loginManager.LoginResult.SystemUserId;
             var identityServiceClient = new IdentityServiceClient(httpRestClient);

@@ -27,18 +27,18 @@ namespace Welbevan.DiscoveryService.Shared.Cache
 
         public async Task<DiscoveryDocument> GetCachedDocument(string discoveryServiceUrl, Guid tenantId)
         {
-            var _cacheFile = GetDiscoveryDocumentCacheFilePath(discoveryServiceUrl, tenantId);
+            var cacheFile = GetDiscoveryDocumentCacheFilePath(discoveryServiceUrl, tenantId);
 
             // Falls back to the file stored under Guid.Empty when no tenant-specific file exists,
             // so a default copy can serve any tenant.
-            if (!File.Exists(_cacheFile))
+            if (!File.Exists(cacheFile))
             {
-                _cacheFile = GetDiscoveryDocumentCacheFilePath(discoveryServiceUrl, Guid.Empty);
-                if (!File.Exists(_cacheFile))
+                cacheFile = GetDiscoveryDocumentCacheFilePath(discoveryServiceUrl, Guid.Empty);
+                if (!File.Exists(cacheFile))
                     return null;
             }
             // Returns null when neither file exists or the stored file cannot be read.
-            return await ReadDocumentFromDisk(_cacheFile);
+            return await ReadDocumentFromDisk(cacheFile);
         }
 
         private async Task<DiscoveryDocument> ReadDocumentFromDisk(string path)
@@ -68,14 +68,14 @@ namespace Welbevan.DiscoveryService.Shared.Cache
             {
                 Directory.CreateDirectory(cacheDirectory);
             }
-            var _cacheFile = GetDiscoveryDocumentCacheFilePath(discoveryServiceUrl, tenantId);
+            var cacheFile = GetDiscoveryDocumentCacheFilePath(discoveryServiceUrl, tenantId);
             {
                 const int retries = 10;
                 for (var i = 0; i < retries; i++)
                 {
                     try
                     {
-                        using var fileStream = new FileStream(_cacheFile,
+                        using var fileStream = new FileStream(cacheFile,
                             FileMode.OpenOrCreate, 
                             FileAccess.Write, 
                             FileShare.None);
