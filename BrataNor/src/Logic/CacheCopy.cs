@@ -230,7 +230,7 @@ namespace BrataNor.Logic
 
             Thread.Sleep(500); // Wait a little to ensure that the old file on disk was actually deleted by the system
                                // otherwise the following call to File.Open might raise an exception
-            using (FileStream file = downloadFile.Open(System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.None))
+            using (FileStream file = downloadFile.Open(FileMode.Create, FileAccess.Write, FileShare.None))
             {
                 await client.DownloadDataAsync(url, file, progress, cancellationToken);
             }
@@ -288,7 +288,7 @@ namespace BrataNor.Logic
                 }
                 
                 await using Stream stream = await client.GetStreamAsync(file.DownloadLink, token);
-                await using var streamToWriteTo = File.Open(filePath, System.IO.FileMode.Create);
+                await using var streamToWriteTo = File.Open(filePath, FileMode.Create);
                 await stream.CopyToAsync(streamToWriteTo, token);
             });
 
@@ -352,7 +352,7 @@ namespace BrataNor.Logic
                         var fileClient = dirClient.GetFileClient(item.Name);
                         var download = await fileClient.DownloadAsync();
                         var localFilePath = Path.Combine(TenantPath(tenant, version), path, item.Name);
-                        using var fs = System.IO.File.OpenWrite(localFilePath);
+                        using var fs = File.OpenWrite(localFilePath);
                         await download.Value.Content.CopyToAsync(fs);
                     }
                 });
