@@ -36,7 +36,7 @@ public class ProgressScreenManager<T>
             bool isCompleted = false;
             // The continuation runs on the thread pool, so the warning box is marshalled through
             // the window's dispatcher.
-            Task t = Task.Run(() => _startProcess(param, _progress)).ContinueWith(x =>
+            Task.Run(() => _startProcess(param, _progress)).ContinueWith(x =>
             {
                 if (x.IsFaulted)
                 {
